@@ -2,7 +2,7 @@ using System;
 using Managers;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using CyveBex.Internal;
+using static CyveBex.Internal;
 
 class IAPManager : SingletonMB<IAPManager>, IPurchaseDelegate
 {

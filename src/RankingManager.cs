@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using Dalmevan.LevelViews;
-using CyveBex.Internal.Analytics;
+using static CyveBex.Internal.Analytics;
 
 /// <summary>
 /// XP is persisted. Rank comes from subtracting each rank's XP cost in turn, and once past the last
