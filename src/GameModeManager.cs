@@ -63,17 +63,23 @@ public class GameModeManager : SingletonMB<GameModeManager>
             Debug.Log("TEST222 GameModeManager   playerCohort = " + playerCohort);
             // Cohort names must match the remote strings exactly; any unknown or null cohort keeps
             // the touchdown streak mode with ModeValue 5.
-            if (playerCohort == "With_AB_FourQuarters40s" || playerCohort == "With_AB_TournamentFourQuarters40s")
+            if (playerCohort == "With_AB_FourQuarters40s" || playerCohort == "With_AB_TournamentFourQuarters40s" || playerCohort == "With_AB11_FourQuarters40s")
             {
                 CurrentModeType = EGameMode.TIME_BREAK;
                 ModeValue = 4;
                 // 40 real seconds shown as 60 game seconds, a multiplier of 0.667.
                 m_GameManager.ChangeGameTime(40, 60);
             }
-            else if(playerCohort == "With_AB_TournamentTwoQuarters60s")
+            else if(playerCohort == "With_AB_TournamentTwoQuarters60s" || playerCohort == "With_AB10_TwoQuarters60s")
             {
                 CurrentModeType = EGameMode.TIME_BREAK;
                 ModeValue = 2;
+                m_GameManager.ChangeGameTime(60, 90);
+            }
+            else if (playerCohort == "With_AB12_BestOfThree60s")
+            {
+                CurrentModeType = EGameMode.BEST_OF_SERIE;
+                ModeValue = 3;
                 m_GameManager.ChangeGameTime(60, 90);
             }
             else if (playerCohort == "With_Control_V5" || playerCohort == "With_AB_Tournament60s")

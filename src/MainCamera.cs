@@ -240,7 +240,7 @@ public class MainCamera : SingletonMB<MainCamera>
         if (m_Player)
         {
             // while in normal gameplay mode
-            if (m_FsmManager.currentPhase == GamePhase.KICKOFF || m_FsmManager.currentPhase == GamePhase.RUN)
+            if (m_FsmManager.currentPhase == GamePhase.KICKOFF)
             {
                 // Follows slowly while the body's movement is off and quickly while it moves.
                 float tempSpeed = (m_Player.m_MoveSystem.m_PhysicBody.MovementActive == false) ? m_SpeedMin : m_SpeedMax;

@@ -13,21 +13,18 @@ public class NicknameInputField : MonoBehaviour
     private UI.InputField m_InputField;
 
     /// <summary>
-    /// The persistent value is created on first read, under key "nickname" with "You" as default.
+    /// The user's name that the game reads, UserInfo.Name, with "You" as default.
     /// </summary>
     public string Nickname
     {
         get
         {
-            if (s_PersistentNickname == null)
-                s_PersistentNickname = new PersistentVariable<string>(c_NicknamePlayerPrefKey, c_DefaultNickname);
-
-            return s_PersistentNickname.Value;
+            return SingletonMB<UserInfo>.Instance.Name;
         }
 
         set
         {
-            s_PersistentNickname.Value = value;
+            SingletonMB<UserInfo>.Instance.Name = value;
         }
     }
 

@@ -150,10 +150,10 @@ public class PitchManager : SingletonMB<PitchManager> {
 				SetPitchColor(Team.B, m_PlayerManager.m_TeamBInfos.ColorData.m_TeamDarkColor);
 				break;
 			
-			case GamePhase.TITLE:
+			case GamePhase.MAIN_MENU:
 				int equippedID = m_InventoryManager.GetEquippedID(ShopView.EShopCategory.PITCH);
 				// -1 means the pitch category is randomised, so a new owned pitch is picked each
-				// time the title phase is entered.
+				// time the main menu phase is entered.
 				if (equippedID  == -1)
 				{
 					SetRandomPossessedPitch();

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using RandomizeSuite;
 using Dalmevan.LevelViews;
-using CyveBex.Internal.Analytics;
+using static CyveBex.Internal.Analytics;
 using SimpleJSON;
 
 /// <summary>
@@ -103,7 +103,7 @@ public class PlayerManager : SingletonMB<PlayerManager>
     /// </summary>
     private void OnGameStart()
     {
-        if (m_TournamentManager.m_State == TournamentState.OFF)
+        if (m_TournamentManager.m_State == TournamentManager.EState.NONE)
         {
             m_TeamAInfos = new TeamInfos();
             m_TeamBInfos = new TeamInfos();
@@ -318,7 +318,7 @@ public class PlayerManager : SingletonMB<PlayerManager>
     }
 
     /// <summary>
-    /// HOME and TOUCHDOWN are checked in their own if statements, so they run alongside the GAME,
+    /// MAIN_MENU and TOUCHDOWN are checked in their own if statements, so they run alongside the GAME,
     /// SUCCESS and FAILURE branches. Collision is turned off only on TOUCHDOWN and turned back on
     /// for every other phase.
     /// </summary>
@@ -326,7 +326,7 @@ public class PlayerManager : SingletonMB<PlayerManager>
     {
         if (_Gamephase == GamePhase.GAME)
         {
-            // Color changes are followed only while on HOME. The flag keeps the handler from being
+            // Color changes are followed only while on MAIN_MENU. The flag keeps the handler from being
             // added twice or removed when it was never added.
             if (m_RegisterToColorChange)
             {
@@ -349,7 +349,7 @@ public class PlayerManager : SingletonMB<PlayerManager>
             view.m_StatsDisplayer.DisplayStats(m_User.m_StatsRecorder.m_Stats);
             DisplayPlayers(false);
         }
-        if (_Gamephase == GamePhase.HOME)
+        if (_Gamephase == GamePhase.MAIN_MENU)
         {
             if (m_TeamAInfos == null)
             {

@@ -331,8 +331,8 @@ namespace Managers
         public void LoadGameOver()
         {
             m_Ball.Holder = null;
-            // A tie counts as LOSE here, even though MatchResult reports it as Draw.
-            var phase = m_ScoreTeamA <= m_ScoreTeamB ? GamePhase.LOSE : GamePhase.WIN;
+            // A tie counts as FAILURE here, even though MatchResult reports it as Draw.
+            var phase = m_ScoreTeamA <= m_ScoreTeamB ? GamePhase.FAILURE : GamePhase.SUCCESS;
             m_FsmManager.ChangePhase(phase);
             RankingManager.Instance.RefreshXP(phase);
             OnGameOver(phase);

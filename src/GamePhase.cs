@@ -1,0 +1,18 @@
+public enum GamePhase
+{
+    MAIN_MENU = 0,
+    SUBSCRIPTION,
+    SHOP,
+    CARREER,
+    GAME,
+    KICKOFF,
+    TOUCHDOWN,
+    ENDTIME,
+    GAME_MODE_BREAK,
+    EXTRATIME,
+    OVERTIME,
+    SUCCESS,
+    FAILURE,
+    TOURNAMENT_OVERVIEW,
+    TOURNAMENT_VICTORY
+}

@@ -1,0 +1,10 @@
+namespace History
+{
+    public enum Capacity
+    {
+        Empty,
+        StillAvailable,
+        Full,
+        Overflowed
+    }
+}

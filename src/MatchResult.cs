@@ -1,0 +1,8 @@
+public enum MatchResult
+{
+    Success,
+    Defeat,
+    Draw,
+    InProgress,
+    Forfeit
+}
