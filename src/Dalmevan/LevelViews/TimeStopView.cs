@@ -73,11 +73,11 @@ namespace Dalmevan.LevelViews
     }
 
     /// <summary>
-    /// Ends the game through the game manager, then stops the countdown and hides the button.
+    /// Asks for the extra-time rewarded video, then stops the countdown and hides the button.
     /// </summary>
     public void OnRvContinueButton()
     {
-      this.m_GameManager.GameOver();
+      SingletonMB<AdsManager>.Instance.ShowRV(GamePhase.EXTRATIME);
       this.m_RV.StopCountdownAnimation();
       this.m_RvContinueBtn.SetActive(false);
     }
