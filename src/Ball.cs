@@ -67,7 +67,7 @@ public class Ball : SingletonMB<Ball>
             // The ball's team always follows the holder, or is None with no holder.
             Team = (m_Holder != null) ? m_Holder.Team : Team.None;
 
-            if (m_Holder && m_Holder.PlayerType == PlayerType.Player && m_UserInfo.IsVibration)
+            if (m_Holder && m_Holder.PlayerType == PlayerType.Human && m_UserInfo.IsVibration)
             {
                 HapticFeedback.DoHaptic(HapticFeedback.HapticForce.Medium);
             }

@@ -77,10 +77,10 @@ public class FXManager : SingletonMB<FXManager>
     {
         Instantiate(m_FxShockWavePrefab, _Target.position, Quaternion.identity);
 
-        if (_PlayerType != PlayerType.BALL_CARRIER)
+        if (_PlayerType != PlayerType.Human)
             return;
 
-        // Only hits on the ball carrier slow time.
+        // Only the user's shock waves slow time.
         SlowTime(0.2f);
     }
 

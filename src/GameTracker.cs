@@ -486,7 +486,7 @@ public class GameTracker : SingletonMB<GameTracker>
 		{
 			// Every change away from a holder counts as a lost ball for that holder's team.
 			GetTeam(_LastHolder.Team).m_LostBalls++;
-			if (_LastHolder.PlayerType == PlayerType.HUMAN)
+			if (_LastHolder.PlayerType == PlayerType.Human)
 			{
 				m_PlayerTracking.m_LostBalls++;
 
@@ -500,7 +500,7 @@ public class GameTracker : SingletonMB<GameTracker>
 		}
 		// A pickup position is recorded only for the human player, because only that player's
 		// yards are tracked.
-		if (_Holder != null && _Holder.PlayerType == PlayerType.HUMAN)
+		if (_Holder != null && _Holder.PlayerType == PlayerType.Human)
 			m_PickUpBallAt = _YardPosition;
 	}
 
@@ -510,7 +510,7 @@ public class GameTracker : SingletonMB<GameTracker>
 	private void OnTouchDown(Team _Team, Player _Scorer)
 	{
 		GetTeam(_Team).m_Touchdowns++;
-		if (_Scorer != null && _Scorer.PlayerType == PlayerType.HUMAN)
+		if (_Scorer != null && _Scorer.PlayerType == PlayerType.Human)
 			m_PlayerTracking.m_Touchdowns++;
 
 		//RoundInfos
@@ -595,7 +595,7 @@ public class GameTracker : SingletonMB<GameTracker>
 			{
 				GetTeam(m_Ball.Holder.Team).m_BallPossessionTime += Time.deltaTime;
 
-				if (m_Ball.Holder.PlayerType == PlayerType.HUMAN)
+				if (m_Ball.Holder.PlayerType == PlayerType.Human)
 					m_PlayerTracking.m_BallPossessionTime += Time.deltaTime;
 			}
 			else
@@ -608,14 +608,14 @@ public class GameTracker : SingletonMB<GameTracker>
 	private void OnBumpEnemy(Player _Player)
 	{
 		GetTeam(_Player.Team).m_Bumps++;
-		if (_Player.PlayerType == PlayerType.HUMAN)
+		if (_Player.PlayerType == PlayerType.Human)
 			m_PlayerTracking.m_Bumps++;
 	}
 
 	private void OnInterceptBall(Player _Player)
 	{
 		GetTeam(_Player.Team).m_Interceptions++;
-		if (_Player.PlayerType == PlayerType.HUMAN)
+		if (_Player.PlayerType == PlayerType.Human)
 			m_PlayerTracking.m_Interceptions++;
 	}
 }

@@ -142,29 +142,29 @@ public class InventoryTracker
     
     private void OnBumpEnemy(Player _Player)
     {
-        if (_Player != null && _Player.PlayerType == EPlayerType.PLAYER)
+        if (_Player != null && _Player.PlayerType == PlayerType.Human)
             IncreaseUnlockProgression(1, UnlockableData.EUnlockingMethod.TACKLE);
     }
     
     private void OnInterceptBall(Player _Player)
     {
-        if (_Player != null && _Player.PlayerType == EPlayerType.PLAYER)
+        if (_Player != null && _Player.PlayerType == PlayerType.Human)
             IncreaseUnlockProgression(1, UnlockableData.EUnlockingMethod.INTERCEPTION);
     }
     
     private void OnBallHolderChange(Player _Holder, Player _LastHolder, float _YardPosition)
     {
-        // m_PossessionTime of 0 means no pickup is pending. When a PLAYER holder loses the ball,
+        // m_PossessionTime of 0 means no pickup is pending. When the Human holder loses the ball,
         // the seconds held and the yards gained are added. Example: picked up at yard 20 and lost
         // at 55 gives 35; going backwards clamps to 0.
-        if (_LastHolder != null && _LastHolder.PlayerType == EPlayerType.PLAYER && m_PossessionTime - Mathf.Epsilon > 0)
+        if (_LastHolder != null && _LastHolder.PlayerType == PlayerType.Human && m_PossessionTime - Mathf.Epsilon > 0)
         {
             IncreaseUnlockProgression(Time.time - m_PossessionTime, UnlockableData.EUnlockingMethod.BALL_POSSESSION);
             IncreaseUnlockProgression(Mathf.Clamp (_YardPosition - m_PickUpBallAt, 0, 100), UnlockableData.EUnlockingMethod.DISTANCE);
             m_PossessionTime = 0f;
             m_PickUpBallAt = 0f;
         }
-        else if (_Holder != null && _Holder.PlayerType == EPlayerType.PLAYER)
+        else if (_Holder != null && _Holder.PlayerType == PlayerType.Human)
         {
             m_PossessionTime = Time.time;
             m_PickUpBallAt = _YardPosition;
@@ -173,7 +173,7 @@ public class InventoryTracker
 
     private void OnTouchDown(Team _Team, Player _Player)
     {
-        if (_Player != null && _Player.PlayerType == EPlayerType.PLAYER)
+        if (_Player != null && _Player.PlayerType == PlayerType.Human)
         {
             IncreaseUnlockProgression(1, UnlockableData.EUnlockingMethod.SCORE_TOUCHDOWN);
 

@@ -76,21 +76,21 @@ public class MoveSystem : MonoBehaviour
     }
     void OnBallInterception(CollisionData _CollisionData, PlayerType _InterceptorType) 
     { 
-        if(_InterceptorType == PlayerType.Attacker) OnInterceptBall.Invoke(m_Player);
+        if(_InterceptorType == PlayerType.Human) OnInterceptBall.Invoke(m_Player);
     }
     void OnCollisionFromAnyDirection(CollisionData _CollisionData) 
     { 
-        if(m_Player.PlayerType == PlayerType.Attacker)OnTackleOpponent.Invoke();
+        if(m_Player.PlayerType == PlayerType.Human)OnTackleOpponent.Invoke();
     }
     void OnTackleResult(CollisionData _CollisionData, TackleResult _Result)
     {
-        // Neutral tackles still count as a bump on the enemy for attackers, but only a Success
+        // Draw tackles still count as a bump on the enemy for the user, but only a Success
         // grants the bump boost.
-        if(_Result == TackleResult.Success || _Result == TackleResult.Neutral)
+        if(_Result == TackleResult.Success || _Result == TackleResult.Draw)
         {
-            if(m_Player.PlayerType == PlayerType.Attacker) OnBumpEnemy.Invoke(m_Player);
+            if(m_Player.PlayerType == PlayerType.Human) OnBumpEnemy.Invoke(m_Player);
 
-            if(_Result != TackleResult.Neutral) m_BumpBooster.Active();
+            if(_Result != TackleResult.Draw) m_BumpBooster.Active();
         }
     }
 

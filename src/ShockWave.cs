@@ -21,7 +21,7 @@ public class ShockWave
 
 	public void Activate()
 	{
-		if(SingletonMB<UserInfo>.Instance.IsVibration && m_Player.PlayerType == PlayerType.PLAYER)
+		if(SingletonMB<UserInfo>.Instance.IsVibration && m_Player.PlayerType == PlayerType.Human)
 		{
 			HapticFeedback.DoHaptic(HapticFeedback.HapticForce.Heavy);
 		}
