@@ -172,8 +172,6 @@ namespace UnityEngine
                 _Copy = copy;
                 return true;
             }
-            if (vt.IsValueType)
-                return true;
             if (vt.IsDefined(typeof(SerializableAttribute), false))
             {
                 object copy = Construct(vt);
@@ -181,7 +179,7 @@ namespace UnityEngine
                 _Copy = copy;
                 return true;
             }
-            return false;
+            return vt.IsValueType;
         }
 
         // ---- Destroy ----
