@@ -3,7 +3,7 @@ using UnityEngine;
 public class UserInfo : SingletonMB<UserInfo>
 {
 	/// <summary>
-	/// Declared here but not raised in this class.
+	/// Raised by SetCurrencyTo with the new amount.
 	/// </summary>
 	public OnCurrencyChangeEvent OnCurrencyChange;
 
@@ -98,6 +98,9 @@ public class UserInfo : SingletonMB<UserInfo>
 		int oldCurrency = Currency;
 
 		Currency = _Value;
+
+		if(OnCurrencyChange != null)
+			OnCurrencyChange(_Value);
 
 		// Pass false to change the amount silently, for example while loading.
 		if(_IsDisplayed) {
