@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Runs an action after a delay through a copy of the ActionDelay prefab, whose child button skips
@@ -12,7 +11,6 @@ public class ActionDelayManager : SingletonMB<ActionDelayManager>
     public ActionDelay DelayAction(float _Delay, System.Action _Action, bool _IsSkippable = true)
     {
         ActionDelay actionDelay = Instantiate(m_ActionDelayPrefab, transform);
-        actionDelay.GetComponentInChildren<Button>().onClick.AddListener(actionDelay.SkipDelayer);
         actionDelay.DelayAction(_Delay, _Action, _IsSkippable);
         return actionDelay;
     }

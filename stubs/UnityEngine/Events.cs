@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine's UnityEngine.Events: not the engine. UnityAction delegates and UnityEvents
-// that really call their listeners, in the order they were added. The listeners are runtime ones: a copy
-// made by Instantiate starts with none.
+// that really call their listeners: first the persistent ones (those the editor sets; Instantiate copies them,
+// with their targets inside the copy remapped), then the runtime ones, which a copy starts without.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -15,6 +16,9 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase<TAction> where TAction : Delegate
     {
         [NonSerialized] readonly List<TAction> m_Listeners = new List<TAction>();
+        [SerializeField] List<TAction> m_PersistentCalls = new List<TAction>();
+
+        public void AddPersistentListener(TAction call) => m_PersistentCalls.Add(call);
 
         public void AddListener(TAction call) => m_Listeners.Add(call);
 
@@ -22,7 +26,7 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() => m_Listeners.Clear();
 
-        protected TAction[] Listeners => m_Listeners.ToArray();
+        protected TAction[] Listeners => m_PersistentCalls.Concat(m_Listeners).ToArray();
     }
 
     [Serializable]

@@ -150,8 +150,12 @@ namespace UnityEngine
                     _Copy = mapped;
                 return true;
             }
-            if (_Value is Delegate)
-                return false;
+            if (_Value is Delegate d)
+            {
+                if (d.Target is Object target && _Map.TryGetValue(target, out Object mapped))
+                    _Copy = Delegate.CreateDelegate(d.GetType(), mapped, d.Method);
+                return true;
+            }
             if (_Value is Array array)
             {
                 Type element = _Type.GetElementType() ?? array.GetType().GetElementType();
