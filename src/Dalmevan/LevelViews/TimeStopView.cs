@@ -111,7 +111,7 @@ namespace Dalmevan.LevelViews
     {
       this.m_Title.gameObject.SetActive(false);
       this.m_RvContinueBtn.SetActive(true);
-      this.m_RvAnimBtn.SetActive(false);
+      this.m_RvAnimBtn.SetActive(true);
       this.m_RV.StartCountDownAnimation();
       this.Show();
     }
