@@ -1,9 +1,8 @@
 // Stand-in for the Unity engine's Camera, Ray, Screen and Input: not the engine, nothing is drawn. The camera
 // computes a real perspective projection from its transform; the screen is a fixed 1080x1920 phone in
 // portrait; Input holds what the start feeds through the stand-in-only setters (a press or release is seen
-// by GetMouseButtonDown/Up and GetKeyDown for exactly one frame).
+// by GetMouseButtonDown/Up for exactly one frame).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -75,7 +74,6 @@ namespace UnityEngine
     public static class Input
     {
         static readonly bool[] s_Held = new bool[3], s_Down = new bool[3], s_Up = new bool[3];
-        static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; private set; }
 
@@ -85,9 +83,10 @@ namespace UnityEngine
 
         public static bool GetMouseButtonUp(int button) => s_Up[button];
 
-        public static bool GetKeyDown(KeyCode key) => s_KeysDown.Contains(key);
+        // A phone has no keyboard.
+        public static bool GetKeyDown(KeyCode key) => false;
 
-        // ---- stand-in only: what a touch screen or keyboard would feed ----
+        // ---- stand-in only: what a touch screen would feed ----
 
         public static void MoveMouse(Vector2 _Position) => mousePosition = _Position;
 
@@ -103,14 +102,11 @@ namespace UnityEngine
             s_Up[_Button] = true;
         }
 
-        public static void PressKey(KeyCode _Key) => s_KeysDown.Add(_Key);
-
         // Called by the frame loop at the end of each frame.
         internal static void EndFrame()
         {
             Array.Clear(s_Down, 0, 3);
             Array.Clear(s_Up, 0, 3);
-            s_KeysDown.Clear();
         }
 
         internal static void Reset()

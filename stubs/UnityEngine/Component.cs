@@ -138,8 +138,6 @@ namespace UnityEngine
 
         public void CancelInvoke(string methodName) => EngineLoop.CancelInvokes(this, methodName);
 
-        public bool IsInvoking(string methodName) => EngineLoop.HasInvoke(this, methodName);
-
         // ---- coroutines ----
 
         public Coroutine StartCoroutine(IEnumerator routine)

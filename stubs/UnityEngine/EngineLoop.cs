@@ -250,9 +250,6 @@ namespace UnityEngine
         internal static void CancelInvokes(MonoBehaviour _Owner, string _Method)
             => s_Invokes.RemoveAll(i => i.m_Owner == (object)_Owner && (_Method == null || i.m_Method == _Method));
 
-        internal static bool HasInvoke(MonoBehaviour _Owner, string _Method)
-            => s_Invokes.Any(i => i.m_Owner == (object)_Owner && i.m_Method == _Method);
-
         static void RunInvokes()
         {
             foreach (Invocation i in s_Invokes.OrderBy(i => i.m_Time).ToArray())

@@ -22,10 +22,6 @@ namespace UnityEngine.Events
 
         public void AddListener(TAction call) => m_Listeners.Add(call);
 
-        public void RemoveListener(TAction call) => m_Listeners.Remove(call);
-
-        public void RemoveAllListeners() => m_Listeners.Clear();
-
         protected TAction[] Listeners => m_PersistentCalls.Concat(m_Listeners).ToArray();
     }
 

@@ -1,14 +1,13 @@
 // Stand-in for the Unity engine's Transform and RectTransform: not the engine. Computes world and local
 // position, rotation and scale through the parent chain; RectTransform only records its layout values.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform m_Parent;
         [NonSerialized] internal readonly List<Transform> m_Children = new List<Transform>();
@@ -35,8 +34,6 @@ namespace UnityEngine
                     return child;
             return null;
         }
-
-        public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 
         public void SetParent(Transform p) => SetParent(p, true);
 
