@@ -13,18 +13,21 @@ public class NicknameInputField : MonoBehaviour
     private UI.InputField m_InputField;
 
     /// <summary>
-    /// The user's name that the game reads, UserInfo.Name, with "You" as default.
+    /// The persistent value is created on first read, under key "nickname" with "You" as default.
     /// </summary>
     public string Nickname
     {
         get
         {
-            return SingletonMB<UserInfo>.Instance.Name;
+            if (s_PersistentNickname == null)
+                s_PersistentNickname = new PersistentVariable<string>(c_NicknamePlayerPrefKey, c_DefaultNickname);
+
+            return s_PersistentNickname.Value;
         }
 
         set
         {
-            SingletonMB<UserInfo>.Instance.Name = value;
+            s_PersistentNickname.Value = value;
         }
     }
 

@@ -36,7 +36,7 @@ public class WinStreakSubView : SubView
     this.m_DefeatImage.SetActive(lastResult == MatchResult.Defeat);
     this.m_TieImage.SetActive(lastResult == MatchResult.Draw);
     this.m_VictoryImage.SetActive(lastResult == MatchResult.Success);
-    this.m_RVButton.gameObject.SetActive(lastResult == MatchResult.Defeat);
+    this.m_RVButton.gameObject.SetActive(false);
     base.Show();
   }
 

@@ -60,16 +60,25 @@ public class JobTests
     }
 
     [Fact]
-    public void CareerShowsTheStatsAndStoresTheTypedNicknameAsUserName()
+    public void CareerShowsTheStatsAndKeepsTheTypedNicknameApartFromTheTeamLabels()
     {
         var game = new Game();
 
         game.Press("CarreerButton");
         Assert.Contains("StatName \"MATCHES PLAYED\"", game.Show());
+        game.Run("type NicknameInputField");
+        Assert.Equal("You", game.Pref("nickname"));
         game.Run("type NicknameInputField Rocky");
+        Assert.Equal("Rocky", game.Pref("nickname"));
 
-        Assert.Equal("Rocky", UserInfo.Instance.Name);
-        Assert.Equal("Rocky", game.Pref("userName"));
+        // The program started again on the same PlayerPrefs file.
+        game = new Game(null, game.Prefs);
+        game.Press("CarreerButton");
+        string screen = game.Show();
+        Assert.Contains("NicknameInputField [\"Rocky\"]", screen);
+        Assert.Contains("UserName \"己方战队\"", screen);
+        game.Press("StartButton");
+        Assert.Contains("NameTeamA \"己方战队\"", game.Show());
     }
 
     [Fact]
@@ -115,28 +124,6 @@ public class JobTests
         Assert.Equal(100, UserInfo.Instance.Currency);
         Assert.Contains("RewardText \"+100 DIAMONDS\"", game.Show());
         Assert.Equal(GamePhase.MAIN_MENU, game.Phase);
-    }
-
-    [Fact]
-    public void LostStreakRoundRewardedVideoUndoesTheOpponentTouchdown()
-    {
-        var game = new Game();
-        game.Run("option BecomeChampion", "option Restart", "wait 0.5");
-        game.Press("PlayButton");
-        var mode = (TouchdownStreakMode)GameModeManager.Instance.GameMode;
-
-        // Score once, then stand still until the opponents score.
-        for (int i = 0; i < 60 && !(game.Phase == GamePhase.GAME_MODE_BREAK && mode.GetLastResult() == MatchResult.Defeat && mode.GetLastStep() > 0); i++)
-            game.Run(game.Phase == GamePhase.GAME_MODE_BREAK ? "press SkipButton" : mode.GetCurrentStep() == 0 ? "swipe 0 300 4" : "wait 2");
-        int before = mode.GetLastStep();
-        Assert.True(before > 0);
-        Assert.Equal(before - 1, mode.GetCurrentStep());
-        Assert.Contains("(DefeatImage)", game.Show());
-
-        game.Press("RVButton");
-
-        Assert.Equal(GamePhase.KICKOFF, game.Phase);
-        Assert.Equal(before, mode.GetCurrentStep());
     }
 
     [Fact]
