@@ -39,8 +39,8 @@ public class CameraShake : SingletonMB<CameraShake> {
         }
 
         // Five 0.05 s moves, 0.25 s in total, ending at the local origin; power is the offset in
-        // local units.
-        Sequence _Sequence = DOTween.Sequence();
+        // local units. The sequence's own update settings rule its nested moves.
+        Sequence _Sequence = DOTween.Sequence().SetUpdate(UpdateType.Manual, true);
         _Sequence.Append(transform.DOLocalMove(new Vector3(power, 0, 0), 0.05f).SetUpdate(UpdateType.Manual, true));
         _Sequence.Append(transform.DOLocalMove(new Vector3(power, 0, power), 0.05f).SetUpdate(UpdateType.Manual, true));
         _Sequence.Append(transform.DOLocalMove(new Vector3(0, power, 0), 0.05f).SetUpdate(UpdateType.Manual, true));

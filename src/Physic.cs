@@ -50,10 +50,10 @@ public static class Physic {
 		bool isDesiredSpeedHigher = _Body.Speed < _Body.DesiredSpeed;
 		float accelerationForce = !isDesiredSpeedHigher ? _Body.Deceleration : _Body.Acceleration;
 
-		// When slowing, any speed under 10 snaps to zero first so the lerp does not creep toward
-		// rest.
+		// When slowing, any speed under 10 snaps to the desired speed first so the lerp does not
+		// creep toward it.
 		if ( !isDesiredSpeedHigher && _Body.Speed < 10.0F ) {
-			_Body.Speed = 0;
+			_Body.Speed = _Body.DesiredSpeed;
 		}
 
 		// Lerp factor is rate times frame time, so it eases in exponentially rather than at

@@ -27,7 +27,8 @@ public class PlayerGenerator : MonoBehaviour
 
 	private void Awake()
 	{
-		// Defensive abilities; for these, higher values count as stronger.
+		// Defensive abilities; for these, higher values count as stronger, but for the reaction time,
+		// where shorter is stronger.
 		Carac[] l_DefCaracs = new Carac[] 
 		{
 			//Movement
@@ -36,7 +37,7 @@ public class PlayerGenerator : MonoBehaviour
 			new Carac(m_MinMove.m_AngularSpeedMax, 	m_MaxMove.m_AngularSpeedMax, 	m_AverageMove.m_AngularSpeedMax, 	m_StepMove.m_AngularSpeedMax, 	true),
 			new Carac(m_MinMove.m_Acceleration, 	m_MaxMove.m_Acceleration, 		m_AverageMove.m_Acceleration, 		m_StepMove.m_Acceleration, 		true),
 
-			new Carac(m_MinBehaviour.m_DefendTouchDown.m_ReactionTime, 	m_MaxBehaviour.m_DefendTouchDown.m_ReactionTime, 	m_AverageBehaviour.m_DefendTouchDown.m_ReactionTime, 	m_StepBehaviour.m_DefendTouchDown.m_ReactionTime, 		true)
+			new Carac(m_MinBehaviour.m_DefendTouchDown.m_ReactionTime, 	m_MaxBehaviour.m_DefendTouchDown.m_ReactionTime, 	m_AverageBehaviour.m_DefendTouchDown.m_ReactionTime, 	m_StepBehaviour.m_DefendTouchDown.m_ReactionTime, 		false)
 
 		};
 
@@ -49,10 +50,10 @@ public class PlayerGenerator : MonoBehaviour
 			new Carac(m_MinMove.m_AccelerationWithBall, 	m_MaxMove.m_AccelerationWithBall, 		m_AverageMove.m_AccelerationWithBall,	m_StepMove.m_AccelerationWithBall,		true),
 
 			//Behaviours
-			new Carac(m_MinBehaviour.m_DodgeNearestToSelf.m_ReactionTime, 	m_MaxBehaviour.m_DodgeNearestToSelf.m_ReactionTime, 	m_MaxBehaviour.m_DodgeNearestToSelf.m_ReactionTime, 	m_MaxBehaviour.m_DodgeNearestToSelf.m_ReactionTime, 	false),
-			new Carac(m_MinBehaviour.m_BumpNearestToBall.m_ReactionTime, 	m_MaxBehaviour.m_BumpNearestToBall.m_ReactionTime, 	m_MaxBehaviour.m_BumpNearestToBall.m_ReactionTime, 	m_MaxBehaviour.m_BumpNearestToBall.m_ReactionTime, 		false),
-			new Carac(m_MinBehaviour.m_DefendTouchDown.m_ReactionTime, 		m_MaxBehaviour.m_DefendTouchDown.m_ReactionTime, 		m_MaxBehaviour.m_DefendTouchDown.m_ReactionTime, 		m_MaxBehaviour.m_DefendTouchDown.m_ReactionTime, 		false),
-			new Carac(m_MinBehaviour.m_StraightToBall.m_ReactionTime, 		m_MaxBehaviour.m_StraightToBall.m_ReactionTime, 		m_MaxBehaviour.m_StraightToBall.m_ReactionTime, 		m_MaxBehaviour.m_StraightToBall.m_ReactionTime, 		false)
+			new Carac(m_MinBehaviour.m_DodgeNearestToSelf.m_ReactionTime, 	m_MaxBehaviour.m_DodgeNearestToSelf.m_ReactionTime, 	m_AverageBehaviour.m_DodgeNearestToSelf.m_ReactionTime, 	m_StepBehaviour.m_DodgeNearestToSelf.m_ReactionTime, 	false),
+			new Carac(m_MinBehaviour.m_BumpNearestToBall.m_ReactionTime, 	m_MaxBehaviour.m_BumpNearestToBall.m_ReactionTime, 	m_AverageBehaviour.m_BumpNearestToBall.m_ReactionTime, 	m_StepBehaviour.m_BumpNearestToBall.m_ReactionTime, 		false),
+			new Carac(m_MinBehaviour.m_DefendTouchDown.m_ReactionTime, 		m_MaxBehaviour.m_DefendTouchDown.m_ReactionTime, 		m_AverageBehaviour.m_DefendTouchDown.m_ReactionTime, 		m_StepBehaviour.m_DefendTouchDown.m_ReactionTime, 		false),
+			new Carac(m_MinBehaviour.m_StraightToBall.m_ReactionTime, 		m_MaxBehaviour.m_StraightToBall.m_ReactionTime, 		m_AverageBehaviour.m_StraightToBall.m_ReactionTime, 		m_StepBehaviour.m_StraightToBall.m_ReactionTime, 		false)
 		};
 
 		m_CaracManager = new CaracManager(l_DefCaracs, l_AtkCaracs);

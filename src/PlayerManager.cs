@@ -151,8 +151,7 @@ public class PlayerManager : SingletonMB<PlayerManager>
         for (int i = 0; i < _NbPlayers; i++)
         {
             PlayerType playerType = DefinePlayerType(i, _Team);
-            bool isHuman = playerType == PlayerType.Human || playerType == PlayerType.FakeHuman;
-            Player player = CreatePlayer(_Team, playerType, i, GetName(_Team, isHuman));
+            Player player = CreatePlayer(_Team, playerType, i, GetName(_Team, i == 0));
             m_Players.Add(player);
         }
     }
@@ -193,8 +192,8 @@ public class PlayerManager : SingletonMB<PlayerManager>
     #region SETUP PREMADE TEAMS FUNC
     /// <summary>
     /// Players[i] is indexed by position within the team. A null entry in CreateTeam is skipped,
-    /// which shifts later players down one index. AddControllers would then pair players with the
-    /// wrong PlayerData entries.
+    /// which shifts later players down one index, so AddControllers leaves the null entries out
+    /// too to pair each player with its own PlayerData.
     /// </summary>
     public void SetupPremadeTeams(TeamData _TeamA, TeamData _TeamB)
     {
@@ -223,10 +222,11 @@ public class PlayerManager : SingletonMB<PlayerManager>
     private void AddControllers(Team _Team, TeamData _TeamData)
     {
         List<Player> teams = GetPlayersFrom(_Team);
+        PlayerData[] players = System.Array.FindAll(_TeamData.Players, _PlayerData => _PlayerData != null);
         for (int i = 0; i < teams.Count; i++)
         {
-            AddController(teams[i], _TeamData.Players[i]);
-            SetMoveSystem(teams[i], _TeamData.Players[i]);
+            AddController(teams[i], players[i]);
+            SetMoveSystem(teams[i], players[i]);
         }
     }
 

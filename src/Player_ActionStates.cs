@@ -202,8 +202,9 @@ public class Dash
 
     private void OnInputUp(Vector2 _ScreenPosition)
     {
-        // Releasing input with a full gauge dashes; releasing early just empties the gauge.
-        if (IsDashReady)
+        // Releasing input with a full gauge dashes, unless a dash is running; releasing early just
+        // empties the gauge.
+        if (IsDashReady && !IsDashing)
         {
             ActiveDash();
         }

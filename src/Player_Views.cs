@@ -41,6 +41,7 @@ public class Player_Views : MonoBehaviour {
                     // Each case hides only the view shown by the previous state, so the order of
                     // the enum must follow the order of the cases.
                     SuccessStarsView.Instance.Hide();
+                    MainMenuView.Instance.Show();
                     break;
                 case State.GAME:
                     m_StartTime = Time.time;

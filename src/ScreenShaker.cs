@@ -4,7 +4,8 @@ using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
-/// Shake offsets position, Wave rotates; starting either stops the one already running.
+/// Shake offsets position, Wave rotates; starting either stops the one already running and puts
+/// back its offset.
 /// </summary>
 public class ScreenShaker : SingletonMB<ScreenShaker>
 {
@@ -16,6 +17,8 @@ public class ScreenShaker : SingletonMB<ScreenShaker>
 
     private Transform m_Transform;
     private Coroutine m_ShakeCoroutine = null;
+    // Puts back the base position or rotation while an offset is applied, for a stop in between.
+    private Action m_Restore = null;
 
     private void Awake() {
         m_Transform = transform;
@@ -30,6 +33,7 @@ public class ScreenShaker : SingletonMB<ScreenShaker>
         if (m_ShakeCoroutine != null)
         {
             StopCoroutine(m_ShakeCoroutine);
+            m_Restore?.Invoke();
         }
 
         m_ShakeCoroutine = StartCoroutine(ShakeCoroutine(_Intensity, _Duration, _FadeOut));
@@ -46,8 +50,10 @@ public class ScreenShaker : SingletonMB<ScreenShaker>
         {
             Vector3 basePos = transform.position;
             m_Transform.position = basePos +  ((Vector3) UnityEngine.Random.insideUnitCircle * intensity);
+            m_Restore = () => m_Transform.position = basePos;
             yield return new WaitForEndOfFrame();
             m_Transform.position = basePos;
+            m_Restore = null;
             yield return null;
 
             if (_FadeOut)
@@ -69,6 +75,7 @@ public class ScreenShaker : SingletonMB<ScreenShaker>
 
         if (m_ShakeCoroutine != null) {
             StopCoroutine(m_ShakeCoroutine);
+            m_Restore?.Invoke();
         }
 
         m_ShakeCoroutine = StartCoroutine(WaveCoroutine(_Axis, _Intensity, _Duration, _FadeOut));
@@ -85,11 +92,13 @@ public class ScreenShaker : SingletonMB<ScreenShaker>
             Quaternion baseRot = m_Transform.rotation;
             
             m_Transform.rotation = baseRot;
-            m_Transform.Rotate(_Axis, _Intensity * sign, Space.Self);
+            m_Transform.Rotate(_Axis, intensity * sign, Space.Self);
+            m_Restore = () => m_Transform.rotation = baseRot;
             
             yield return new WaitForEndOfFrame();
             
             m_Transform.rotation = baseRot;
+            m_Restore = null;
             yield return null;
             
             // Quarter of the duration, 0 to 3; at 0.15 s each quarter lasts 0.0375 s.

@@ -90,8 +90,8 @@ public class Game
     public string Show() => Run("show");
 
     /// <summary>
-    /// Plays as the example's match script does: runs up the pitch, skips each break, until the
-    /// phase is one of _Phases.
+    /// Plays as the example's match script does: runs up the pitch, skips each break (goes on into
+    /// the golden goal after a draw), until the phase is one of _Phases.
     /// </summary>
     public void PlayUntil(params GamePhase[] _Phases)
     {
@@ -99,7 +99,7 @@ public class Game
         {
             Run("swipe 0 300 4");
             if (!_Phases.Contains(Phase))
-                Run("press SkipButton", "wait 1");
+                Run(Phase == GamePhase.OVERTIME ? "press ContinueButton" : "press SkipButton", "wait 1");
         }
         Assert.Contains(Phase, _Phases);
     }

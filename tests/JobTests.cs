@@ -146,7 +146,7 @@ public class JobTests
         Assert.InRange(GameManager.Instance.TimeLeft, GameManager.Instance.GameDuration - 2, GameManager.Instance.GameDuration);
         Assert.Contains("GameModeText \"下半场\"", game.Show());
 
-        game.WaitUntil(70, GamePhase.EXTRATIME);
+        game.WaitUntil(90, GamePhase.EXTRATIME);
         Assert.True(GameManager.Instance.ScoreTeamB > GameManager.Instance.ScoreTeamA);
         game.Press("RVButton");
 

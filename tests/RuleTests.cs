@@ -118,7 +118,37 @@ public class RuleTests
         Assert.Equal(1, manager.ScoreTeamA + manager.ScoreTeamB);
     }
 
-    // TACKLES ----------------------------------------------------------------------------------
+    [Fact]
+    public void DrawWithOvertimeOffEndsTheMatchAsLost()
+    {
+        var game = new Game("With_AB10_TwoQuarters60s");
+        GameManager manager = GameManager.Instance;
+        game.Run("option GoaldenGoal false");
+        game.Press("PlayButton");
+
+        manager.SetTime(1);
+        game.WaitUntil(5, GamePhase.GAME_MODE_BREAK);
+        game.Press("SkipButton");
+        manager.SetTime(1);
+
+        game.WaitUntil(5, GamePhase.SUCCESS, GamePhase.FAILURE);
+        Assert.Equal(GamePhase.FAILURE, game.Phase);
+        Assert.Equal(0, manager.ScoreTeamA + manager.ScoreTeamB);
+    }
+
+    // MOVES AND TACKLES ------------------------------------------------------------------------
+
+    [Fact]
+    public void TurnRateFallsFromTheMaxAtRestToTheMinAtFullSpeed()
+    {
+        new Game();
+        PhysicBody body = PlayerManager.Instance.GetPlayers()[0].m_MoveSystem.m_PhysicBody;
+
+        body.Speed = 0f;
+        Assert.Equal(body.MaxAngularSpeed, body.AngularSpeed);
+        body.Speed = body.MaxSpeed;
+        Assert.Equal(body.MinAngularSpeed, body.AngularSpeed);
+    }
 
     /// <summary>
     /// In the menu, where only the body set moving moves: a player of team A (the user, or an AI

@@ -231,8 +231,8 @@ namespace Managers
 
         /// <summary>
         /// A defeat offers extra time and a draw offers overtime when enabled; if the option is
-        /// off, nothing follows here. Any other result ends the match, at once in overtime or after
-        /// a 2 second ENDTIME screen otherwise.
+        /// off, the match ends as any other result does, at once in overtime or after a 2 second
+        /// ENDTIME screen otherwise.
         /// </summary>
         public void GameOver()
         {
@@ -241,10 +241,14 @@ namespace Managers
                 case MatchResult.Defeat:
                     if (ExtraTimeActive)
                         TransitionTo(GamePhase.EXTRATIME);
+                    else
+                        goto default;
                     break;
                 case MatchResult.Draw:
                     if (OverTimeActive)
                         TransitionTo(GamePhase.OVERTIME);
+                    else
+                        goto default;
                     break;
                 default:
                     if (m_IsOverTime)

@@ -37,7 +37,7 @@ namespace RandomizeSuite
 
 
         /// <summary>
-        /// Entries without a dummy, with an empty pool or a null pick are skipped.
+        /// Entries without a dummy, without a pool, with an empty pool or a null pick are skipped.
         /// </summary>
         public void RandomizeGameObjects()
         {
@@ -45,7 +45,7 @@ namespace RandomizeSuite
 
             foreach (GameObjectToChange goToChange in gameobjectToRandomized)
             {
-                if (goToChange.gameobjectDummy == null) continue;
+                if (goToChange.gameobjectDummy == null || goToChange.gameobjectPool == null) continue;
 
                 if (goToChange.gameobjectPool.gameobjects.Count > 0)
                 {

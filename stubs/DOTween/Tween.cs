@@ -98,8 +98,8 @@ namespace DG.Tweening
     }
 
     /// <summary>
-    /// Plays its tweens one after another. It runs on the update of the tweens appended to it, so
-    /// CameraShake's manual-update moves stay on DOTween.ManualUpdate.
+    /// Plays its tweens one after another, on its own update settings: those of the tweens appended
+    /// to it are ignored.
     /// </summary>
     public sealed class Sequence : Tween
     {
@@ -109,8 +109,6 @@ namespace DG.Tweening
         {
             DOTween.m_Tweens.Remove(_Tween);
             m_Tweens.Add(_Tween);
-            m_UpdateType = _Tween.m_UpdateType;
-            m_IsIndependentUpdate = _Tween.m_IsIndependentUpdate;
             return this;
         }
 
