@@ -7,6 +7,7 @@ public class BallSkin : MonoBehaviour
     public int SkinID { get; set; }
     private TrailRenderer m_TrailRenderer;
     private Ball m_Ball;
+    private InventoryManager m_InventoryManager;
 
     /// <summary>
     /// Pass -1 to keep the current SkinID. This subscribes on every call, so call it once per
@@ -19,11 +20,18 @@ public class BallSkin : MonoBehaviour
             SkinID = _ID;
         }
 
-        SingletonMB<InventoryManager>.Instance.OnBallSkinChanged += OnBallSkinChanged;
+        m_InventoryManager = SingletonMB<InventoryManager>.Instance;
+        m_InventoryManager.OnBallSkinChanged += OnBallSkinChanged;
 
         m_TrailRenderer = GetComponentInChildren<TrailRenderer>();
         m_Ball = SingletonMB<Ball>.Instance;
         m_Ball.OnTrailEnable += ActivateTrail;
+    }
+
+    private void OnDestroy()
+    {
+        m_InventoryManager.OnBallSkinChanged -= OnBallSkinChanged;
+        m_Ball.OnTrailEnable -= ActivateTrail;
     }
 
     private void OnBallSkinChanged(BallSkinData _Data)

@@ -17,6 +17,11 @@ public class BallVisual : MonoBehaviour
         SetID                                       (m_CurrentID);
     }
 
+    private void OnDestroy()
+    {
+        m_InventoryManager.OnBallSkinChanged        -= OnBallSkinChanged;
+    }
+
     private void OnBallSkinChanged(BallSkinData _Data)
     {
         SetID(_Data);

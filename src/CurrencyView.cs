@@ -80,9 +80,11 @@ public class CurrencyView : View<CurrencyView> {
     }
 
     /// <summary>
-    /// The coroutine object is built on every call, but only started when animation is requested.
+    /// The coroutine object is built on every call, but only started when animation is requested;
+    /// a count still running is stopped first, so it cannot overwrite the new value.
     /// </summary>
     public void SetCurrency(int _StartValue, int _NewValue, bool _ProgressAnim = false) {
+        StopAllCoroutines();
         m_SetCurrencyProgress = SetCurrencyProgress(_StartValue, _NewValue);
         if(_ProgressAnim)
             StartCoroutine(m_SetCurrencyProgress);

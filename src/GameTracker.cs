@@ -116,6 +116,8 @@ public class GameTracker : SingletonMB<GameTracker>
 		}
 		set
 		{
+			if (s_PersistentNbKickOff == null)
+				s_PersistentNbKickOff = new PersistentVariable<int>(c_NbKickOffPrefKey, c_DefaultNbKickOff);
 			s_PersistentNbKickOff.Value = value;
 		}
 	}
@@ -174,6 +176,8 @@ public class GameTracker : SingletonMB<GameTracker>
 		}
 		set
 		{
+			if (s_PersistentNbMatchPlayed == null)
+				s_PersistentNbMatchPlayed = new PersistentVariable<int>(c_NbMatchPlayedPrefKey, c_DefaultNbMatchPlayed);
 			s_PersistentNbMatchPlayed.Value = value;
 		}
 	}

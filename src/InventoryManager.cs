@@ -327,8 +327,8 @@ public class InventoryManager : SingletonMB<InventoryManager>
 
     public int GetUnlockedCount(ShopView.EShopCategory _Category)
     {
-        List<PitchData> unlockedPitches = Pitches.ToList().FindAll(x => x.Unlocked == true);
-        return unlockedPitches.Count;
+        List<UnlockableData> unlockedItems = GetCategoryData(_Category).ToList().FindAll(x => x.Unlocked == true);
+        return unlockedItems.Count;
     }
 
     public void SetRandom(ShopView.EShopCategory _Category)

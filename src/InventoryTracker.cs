@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Managers;
 using Presage;
 using UnityEngine;
@@ -20,9 +21,9 @@ public class InventoryTracker
         set
         {
             m_LastLogin = value;
-            // "D" is the long date pattern, so the time of day is dropped, and it is parsed back
-            // with DateTime.Parse under the current culture.
-            m_LastLoginPersistentDate.Value = m_LastLogin.ToString ("D");
+            // "D" is the long date pattern, so the time of day is dropped; written and parsed back
+            // under the invariant culture, so a change of the device's language keeps it readable.
+            m_LastLoginPersistentDate.Value = m_LastLogin.ToString ("D", CultureInfo.InvariantCulture);
         }
     }
 
@@ -42,9 +43,10 @@ public class InventoryTracker
 
     public void StartTracking()
     {
-        // Defaults to DateTime.MinValue, so the first CheckDays always counts a day.
-        m_LastLoginPersistentDate = new PersistentVariable<string>("LastLogin", DateTime.MinValue.ToString ("D"));
-        m_LastLogin = DateTime.Parse(m_LastLoginPersistentDate.Value);
+        // Defaults to DateTime.MinValue, so the first CheckDays always counts a day; a date saved
+        // under another culture reads as MinValue too.
+        m_LastLoginPersistentDate = new PersistentVariable<string>("LastLogin", DateTime.MinValue.ToString ("D", CultureInfo.InvariantCulture));
+        DateTime.TryParse(m_LastLoginPersistentDate.Value, CultureInfo.InvariantCulture, DateTimeStyles.None, out m_LastLogin);
 
         m_Inventory = SingletonMB<InventoryManager>.Instance;
         m_PlayerManager = SingletonMB<PlayerManager>.Instance;

@@ -63,6 +63,11 @@ public class PlayerSkin : MonoBehaviour
         gameObject.SetActive(m_InventoryManager.GetPlayerSkin().m_SkinID == m_SkinID);
     }
 
+    private void OnDestroy()
+    {
+        IsSkinRefreshed = false;
+    }
+
     /// <summary>Subscribes or Unsubscribes to game events.</summary>
     /// <param name="_IsSubscribed">true to subscribe false to unsubscribe.</param>
     private void SubscribeEvents(bool _IsSubscribed)

@@ -74,6 +74,11 @@ public class PlayerSkinController : MonoBehaviour, Celebration
         Material                = m_InventoryManager.GetPlayerTeamColor().m_TeamMat;
     }
 
+    private void OnDestroy()
+    {
+        IsSkinRefreshed = false;
+    }
+
     /// <summary>Subscribes or Unsubscribes to game events.</summary>
     /// <param name="_IsSubscribed">true to subscribe false to unsubscribe.</param>
     private void SubscribeEvents(bool _IsSubscribed)

@@ -97,7 +97,7 @@ public class RankingManager : SingletonMB<RankingManager>
         }
 
         XP += _GainXP;
-        m_RankingView.DisplayEarnXp(rankUp, true);
+        m_RankingView.DisplayEarnXp(rankUp, _DisplayPopUp);
     }
     private RankUpInfo CheckRankUp(int _CurrentXP, int _GainXP)
     {

@@ -75,12 +75,15 @@ public class UnlockableData : ScriptableObject
             {
                 m_Unlocked.Value = value;
 
-                // Unlocking marks the item as new; locking leaves the novelty flag unchanged.
+                // Unlocking marks the item as new and is announced; locking leaves the novelty flag
+                // unchanged.
                 if(value)
+                {
                     Novelty = true;
 
-                if (OnDataUnlocked != null)
-                    OnDataUnlocked(this);
+                    if (OnDataUnlocked != null)
+                        OnDataUnlocked(this);
+                }
             }
         }
     }
@@ -190,10 +193,11 @@ public class UnlockableData : ScriptableObject
     [ContextMenu("Clear Progress")]
     public void ClearProgress()
     {
-        // Goes through Unlocked so listeners hear the change; relocking does not clear novelty.
+        // Goes through Unlocked so listeners hear an unlock; relocking does not clear novelty.
         Unlocked = m_UnlockedByDefault;
         // Written directly, bypassing Progress, so a zero goal does not re-unlock here.
-        m_UnlockingProgression.Value = 0.0f;
+        if (m_UnlockingProgression != null)
+            m_UnlockingProgression.Value = 0.0f;
     }
 
     [ContextMenu("Clear ALL DATA !!!!!")]

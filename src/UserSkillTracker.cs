@@ -43,7 +43,11 @@ public class UserSkillTracker : SingletonMB<UserSkillTracker>
 		}
 		set
 		{
-			// Same lazy rule: SkillLevelStep must be read before it is assigned.
+			// Same lazy rule as the getter.
+			if(s_PersistentSkillLevelStep == null)
+			{
+				s_PersistentSkillLevelStep = new PersistentVariable<int>(c_SkillLevelStepPrefKey, c_DefaultSkillLevelStep);
+			}
 			s_PersistentSkillLevelStep.Value = Mathf.Clamp(value, 1, c_MaxLevelSteps);
 		}
 	}
@@ -62,6 +66,10 @@ public class UserSkillTracker : SingletonMB<UserSkillTracker>
 		set
 		{
 			// skillPointMax is set in Awake; before that it is 0, so every value is clamped to 0.
+			if(s_PersistentCurrentSkillLevelStep == null)
+			{
+				s_PersistentCurrentSkillLevelStep = new PersistentVariable<int>(c_CurrentSkillLevelStepPrefKey, c_DefaultCurrentSkillLevelStep);
+			}
 			s_PersistentCurrentSkillLevelStep.Value = Mathf.Clamp(value, 0, skillPointMax);
 		}
 	}
@@ -117,8 +125,7 @@ public class UserSkillTracker : SingletonMB<UserSkillTracker>
 	[ContextMenu("Reset UserSkill")]
 	private void Reset()
 	{
-		// Points are set before the step; both setters need their values already created by a
-		// read.
+		// Points are set before the step.
 		SkillPoint = 0;
 		SkillLevelStep = 1;
 	}

@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using History;
 using Managers;
 using UnityEngine;
@@ -223,6 +226,24 @@ public class RuleTests
     }
 
     [Fact]
+    public void LastLoginSavedUnderOneLanguageIsReadUnderAnother()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+            string prefs = new Game().Prefs;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+
+            Assert.DoesNotContain("Exception", new Game(null, prefs).Log.ToString());
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
     public void UnlockIsAnnouncedAndSavedWithItsProgressAndNoveltyForTheNextStart()
     {
         string prefs = Game.Fresh();
@@ -271,6 +292,7 @@ public class RuleTests
         for (int i = 0; i < 6; i++)
         {
             new Game(null, prefs).Press("PlayButton");
+            Assert.Equal(Math.Min(i + 1, 5), HistoryManager.Instance.MatchHistory.Count);
             EngineLoop.Quit();
         }
 
@@ -281,6 +303,19 @@ public class RuleTests
         Assert.All(history, _Match => Assert.Equal(MatchResult.Forfeit, _Match.Result));
         Assert.All(history, _Match => Assert.True(_Match.IsCompleted));
         Assert.Equal(0f, HistoryManager.Instance.GetHistoryWinRate());
+    }
+
+    // PURCHASES AND ADS ------------------------------------------------------------------------
+
+    [Fact]
+    public void BannerLeavesThePersistentPremiumEventWhenTheGameSceneIsReloaded()
+    {
+        var game = new Game();
+        game.Run("option Restart", "wait 0.5");
+
+        Type type = typeof(FSMManager).Assembly.GetType("IAPManager");
+        var premiumChanged = (Delegate)type.GetField("onPremiumChanged", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GameObject.Find("Preload").GetComponent(type));
+        Assert.All(premiumChanged.GetInvocationList(), _Handler => Assert.True((UnityEngine.Object)_Handler.Target));
     }
 
     // TOURNAMENT -------------------------------------------------------------------------------

@@ -30,9 +30,8 @@ namespace History
             set
             {
                 m_MatchHistory = value;
-                // Trims only one entry per assignment, so a stored list longer than the maximum by
-                // two or more stays over it.
-                if (GetHistoryCapacity() == Capacity.Overflowed)
+                // Trims the oldest entries until the list is back to the maximum.
+                while (GetHistoryCapacity() == Capacity.Overflowed)
                 {
                     m_MatchHistory.RemoveAt(0);
                     SaveMatchHistory(m_MatchHistory);
@@ -76,8 +75,10 @@ namespace History
         {
             m_CurrentMatch = new Match();
             // The match enters the history and is saved at team creation, before any result, so an
-            // unfinished match still takes a slot.
+            // unfinished match still takes a slot; the oldest match makes room for it.
             MatchHistory.Add(m_CurrentMatch);
+            if (GetHistoryCapacity() == Capacity.Overflowed)
+                MatchHistory.RemoveAt(0);
             m_CurrentMatch.AssignMatchEntry(m_PlayerManager.m_TeamAInfos, m_PlayerManager.m_TeamBInfos);
             SaveMatchHistory(MatchHistory);
         }
@@ -150,6 +151,7 @@ namespace History
         private void ClearHistory()
         {
             PlayerPrefs.DeleteKey(c_MatchHistoryPrefKey);
+            m_MatchHistory.Clear();
         }
 
         private void OnApplicationQuit()
