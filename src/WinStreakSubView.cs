@@ -25,9 +25,7 @@ public class WinStreakSubView : SubView
 
   public override void Show()
   {
-    GameMode gameMode = SingletonMB<GameModeManager>.Instance.GameMode;
-    TouchdownStreakMode touchdownStreakMode = gameMode as TouchdownStreakMode;
-    int step = touchdownStreakMode.GetCurrentStep();
+    TouchdownStreakMode touchdownStreakMode = SingletonMB<GameModeManager>.Instance.GameMode as TouchdownStreakMode;
     WinStreakSubView.FillSeries(ref this.m_MatchSeries, this.m_Cursor);
     // Only the match count matching the last step is shown.
     for (int index = 0; index < this.m_MatchCount.Count; ++index)
@@ -49,49 +47,47 @@ public class WinStreakSubView : SubView
     int step = streakMode.GetCurrentStep();
     int mostAdvancedStep = streakMode.GetMostAdvancedStep();
     int modeValue = SingletonMB<GameModeManager>.Instance.ModeValue;
-    Vector3 position = ((Graphic) _Cursor).rectTransform.position;
+    Vector3 position = _Cursor.rectTransform.position;
     // Both steps are clamped into the dot range, so out-of-range steps land on the first or last
     // dot.
-    int index1 = Mathf.Clamp(streakMode.GetLastStep(), 0, _MatchSeries.Count - 1);
-    int index2 = Mathf.Clamp(step, 0, _MatchSeries.Count - 1);
-    Vector3 vector3 = _MatchSeries[index1].RectTransform.position;
+    int lastStepIndex = Mathf.Clamp(streakMode.GetLastStep(), 0, _MatchSeries.Count - 1);
+    int currentStepIndex = Mathf.Clamp(step, 0, _MatchSeries.Count - 1);
+    Vector3 dotPosition = _MatchSeries[lastStepIndex].RectTransform.position;
     // The cursor jumps to the last step's dot, then after 0.8 s slides to the current one over 0.6
     // s, ignoring timescale.
-    position.x = vector3.x;
-    ((Graphic) _Cursor).rectTransform.position = position;
-    Transform transform = ((Graphic) _Cursor).rectTransform;
-    vector3 = _MatchSeries[index2].RectTransform.position;
-    double x = (double) vector3.x;
-    TweenSettingsExtensions.SetEase<Tweener>(TweenSettingsExtensions.SetUpdate<Tweener>(TweenSettingsExtensions.SetDelay<Tweener>(ShortcutExtensions.DOMoveX(transform, (float) x, 0.6f), 0.8f), UpdateType.Normal, true), Ease.InOutElastic);
-    for (int index3 = 0; index3 < _MatchSeries.Count; ++index3)
+    position.x = dotPosition.x;
+    _Cursor.rectTransform.position = position;
+    dotPosition = _MatchSeries[currentStepIndex].RectTransform.position;
+    _Cursor.rectTransform.DOMoveX(dotPosition.x, 0.6f).SetDelay(0.8f).SetUpdate(UpdateType.Normal, true).SetEase(Ease.InOutElastic);
+    for (int i = 0; i < _MatchSeries.Count; ++i)
     {
       // Dots below modeValue are shown and the rest hidden; the dot at modeValue - 1 is marked
       // selected.
-      bool _Selected = index3 == modeValue - 1;
-      bool _IsNewStep = index3 == streakMode.GetLastStep();
+      bool isSelected = i == modeValue - 1;
+      bool isNewStep = i == streakMode.GetLastStep();
       // After a lost game the current step still shows as won, then fades, unless it is the new
       // step.
-      bool flag = index3 == step && streakMode.LastGameWasLost && !_IsNewStep;
-      if (streakMode != null && modeValue > index3)
+      bool isFadingSuccess = i == step && streakMode.LastGameWasLost && !isNewStep;
+      if (streakMode != null && modeValue > i)
       {
-        MatchResult _Result = MatchResult.Draw;
+        MatchResult result = MatchResult.Draw;
         // Earlier steps show as won, later ones as draws unless handled below.
-        if (index3 < step || flag)
-          _Result = MatchResult.Success;
+        if (i < step || isFadingSuccess)
+          result = MatchResult.Success;
         // Steps reached before but beyond the current one show as defeats.
-        if (index3 > step && index3 <= mostAdvancedStep)
+        if (i > step && i <= mostAdvancedStep)
         {
-          _MatchSeries[index3].Show(index3 + 1, MatchResult.Defeat, _Selected, _IsNewStep);
+          _MatchSeries[i].Show(i + 1, MatchResult.Defeat, isSelected, isNewStep);
         }
         else
         {
-          _MatchSeries[index3].Show(index3 + 1, _Result, _Selected, _IsNewStep);
-          if (flag)
-            _MatchSeries[index3].FadeSuccess(index3 + 1);
+          _MatchSeries[i].Show(i + 1, result, isSelected, isNewStep);
+          if (isFadingSuccess)
+            _MatchSeries[i].FadeSuccess(i + 1);
         }
       }
       else
-        _MatchSeries[index3].Hide();
+        _MatchSeries[i].Hide();
     }
   }
 }
