@@ -25,7 +25,7 @@ namespace Dalmevan.LevelViews
     public void Show(int _NbStars)
     {
       this.Show();
-      this.StartCoroutine((IEnumerator) this.ShowXStars(_NbStars));
+      this.StartCoroutine(this.ShowXStars(_NbStars));
       this.m_ContinueButton.SetActive(true);
     }
 
@@ -45,24 +45,23 @@ namespace Dalmevan.LevelViews
     /// </summary>
     private IEnumerator ShowXStars(int _X)
     {
-      SuccessStarsView successStarsView = this;
       // Exactly three animators are expected; any other count logs a warning and shows no star.
-      if (successStarsView.m_Stars.Count != 3)
+      if (this.m_Stars.Count != 3)
       {
-        Debug.LogWarning((object) "Please reference 3 star animators in the inspector");
+        Debug.LogWarning("Please reference 3 star animators in the inspector");
       }
       else
       {
-        yield return (object) new WaitForSecondsRealtime(0.1f);
-        for (int i = 0; i < successStarsView.m_Stars.Count; ++i)
+        yield return new WaitForSecondsRealtime(c_StarDelayDisplay);
+        for (int i = 0; i < this.m_Stars.Count; ++i)
         {
-          yield return (object) new WaitForSecondsRealtime(0.25f);
-          if ((Object) successStarsView.m_Stars[i] == (Object) null)
-            Debug.LogWarning((object) ("Star animator " + (object) i + " hasn't been referenced in the inspector"));
+          yield return new WaitForSecondsRealtime(c_StarIntervalDisplay);
+          if (this.m_Stars[i] == null)
+            Debug.LogWarning("Star animator " + i + " hasn't been referenced in the inspector");
           else
-            successStarsView.m_Stars[i].Play("Show");
+            this.m_Stars[i].Play("Show");
         }
-        yield return (object) true;
+        yield return true;
       }
     }
 
@@ -70,14 +69,14 @@ namespace Dalmevan.LevelViews
     {
       if (this.m_Stars.Count != 3)
       {
-        Debug.LogWarning((object) "Please reference 3 star animators in the inspector");
+        Debug.LogWarning("Please reference 3 star animators in the inspector");
       }
       else
       {
         for (int index = 0; index < this.m_Stars.Count; ++index)
         {
-          if ((Object) this.m_Stars[index] == (Object) null)
-            Debug.LogWarning((object) ("Star animator " + (object) index + " hasn't been referenced in the inspector"));
+          if (this.m_Stars[index] == null)
+            Debug.LogWarning("Star animator " + index + " hasn't been referenced in the inspector");
           else
             this.m_Stars[index].Play("Hidden");
         }
