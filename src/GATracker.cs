@@ -50,7 +50,7 @@ public class GATracker : SingletonMB<GATracker>
 
 		// The total counts only the two teams' time, so free-ball time is left out and the team
 		// percentages add up to 100. For example, 30 s for A and 10 s for B gives 75 and 25.
-		float allPossessionTime = ((float)m_TeamATracking.m_BallPossessionTime + (float)m_TeamBTracking.m_BallPossessionTime);
+		float allPossessionTime = m_TeamATracking.m_BallPossessionTime + m_TeamBTracking.m_BallPossessionTime;
 
 		SendTrackedStatistics(ref m_PlayerTracking, "player", allPossessionTime);
 		SendTrackedStatistics(ref m_TeamATracking, "teamA", allPossessionTime);

@@ -339,13 +339,13 @@ public class PlayerManager : SingletonMB<PlayerManager>
         {
             // m_User is set only when a Human player was created. Without one, this stats display
             // would fail.
-            SuccessView view = (SuccessView)SingletonMB<SuccessView>.Instance;
+            SuccessView view = SingletonMB<SuccessView>.Instance;
             view.m_StatsDisplayer.DisplayStats(m_User.m_StatsRecorder.m_Stats);
             DisplayPlayers(false);
         }
         else if (_Gamephase == GamePhase.FAILURE)
         {
-            FailureView view = (FailureView)SingletonMB<FailureView>.Instance;
+            FailureView view = SingletonMB<FailureView>.Instance;
             view.m_StatsDisplayer.DisplayStats(m_User.m_StatsRecorder.m_Stats);
             DisplayPlayers(false);
         }

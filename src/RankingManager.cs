@@ -63,8 +63,8 @@ public class RankingManager : SingletonMB<RankingManager>
 
     private void Awake()
     {
-        m_RankingView = ((RankingView)(SingletonMB<RankingView>.Instance));
-        m_GameManager = ((Managers.GameManager)(SingletonMB<Managers.GameManager>.Instance));
+        m_RankingView = SingletonMB<RankingView>.Instance;
+        m_GameManager = SingletonMB<Managers.GameManager>.Instance;
     }
 
     public void RefreshXP(GamePhase _Gamephase)
@@ -91,7 +91,7 @@ public class RankingManager : SingletonMB<RankingManager>
 
         if (rankUp.NbRankUp > 0)
         {
-            UserInfo userInfos = (UserInfo)(SingletonMB<UserInfo>.Instance);
+            UserInfo userInfos = SingletonMB<UserInfo>.Instance;
             int currency = userInfos.Currency + 10;
             userInfos.SetCurrencyTo(currency, false);
         }

@@ -9,7 +9,7 @@ public class TournamentVictoryViewFX : MonoBehaviour
   /// <summary>
   /// Subscribes in Awake, so only phase changes after this object wakes are seen.
   /// </summary>
-  private void Awake() => SingletonMB<FSMManager>.Instance.onGamePhaseChanged += new FSMManager.OnGamePhaseChanged(this.OnGamePhaseChanged);
+  private void Awake() => SingletonMB<FSMManager>.Instance.onGamePhaseChanged += this.OnGamePhaseChanged;
 
   private void OnGamePhaseChanged(GamePhase _Gamephase)
   {

@@ -48,7 +48,7 @@ public class TournamentView : Dalmevan.LevelViews.View<TournamentView>
       int _Step = this.m_TournamentEntries.Count - (index + 1);
       // Steps beyond the current one are loaded without the player team.
       bool _Hide = _Step > this.m_Tournament.TournamentInfos.Step;
-      this.m_TournamentEntries[index].Load(_Step, this.m_Tournament.TournamentInfos.Step, _Hide ? (PersistentTeamInfos) null : this.m_Tournament.GetPlayerTeam(), this.m_Tournament.GetEnemyTeam(_Step));
+      this.m_TournamentEntries[index].Load(_Step, this.m_Tournament.TournamentInfos.Step, _Hide ? null : this.m_Tournament.GetPlayerTeam(), this.m_Tournament.GetEnemyTeam(_Step));
     }
   }
 
@@ -69,7 +69,7 @@ public class TournamentView : Dalmevan.LevelViews.View<TournamentView>
   /// </summary>
   public void OnContinue()
   {
-    CyveBex.ShowInterstitial((System.Action) (() =>
+    CyveBex.ShowInterstitial(() =>
     {
       if (this.m_Tournament.TournamentInfos.Step < this.m_Tournament.TournamentSteps)
       {
@@ -81,6 +81,6 @@ public class TournamentView : Dalmevan.LevelViews.View<TournamentView>
       }
       else
         SceneManager.LoadScene(1);
-    }));
+    });
   }
 }

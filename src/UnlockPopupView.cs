@@ -12,13 +12,13 @@ public class UnlockPopupView : Dalmevan.LevelViews.View<UnlockPopupView>
   protected override void Awake()
   {
     this.Show();
-    UnlockableData.OnDataUnlocked += new UnlockableData.OnDataUnlockedEvent(this.OnDataUnlocked);
+    UnlockableData.OnDataUnlocked += this.OnDataUnlocked;
   }
 
   /// <summary>
   /// The event is static, so it must be released here or it keeps calling a destroyed view.
   /// </summary>
-  private void OnDestroy() => UnlockableData.OnDataUnlocked -= new UnlockableData.OnDataUnlockedEvent(this.OnDataUnlocked);
+  private void OnDestroy() => UnlockableData.OnDataUnlocked -= this.OnDataUnlocked;
 
   private void OnDataUnlocked(UnlockableData _Data) => this.m_UnlockItemPopup.SetTrigger("Unlock");
 }

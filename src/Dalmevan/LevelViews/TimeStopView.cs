@@ -89,7 +89,7 @@ namespace Dalmevan.LevelViews
     public void ContinueButton()
     {
       if (this.m_FsmManager.currentPhase == GamePhase.OVERTIME)
-        CyveBex.ShowInterstitial(new System.Action(this.m_GameManager.LoadKickOff));
+        CyveBex.ShowInterstitial(this.m_GameManager.LoadKickOff);
       else
         this.ContinueToDefeat();
     }
