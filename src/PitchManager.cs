@@ -55,7 +55,7 @@ public class PitchManager : SingletonMB<PitchManager> {
 	[ContextMenu ("Reset Pitch")]
 	public void ResetPitch ()
 	{
-		PitchIndex = 0;
+		PitchIndex = c_DefaultPitchIndex;
 	}
     #region Initialize
 	private void Awake()

@@ -15,8 +15,8 @@ public class TournamentVictoryViewFX : MonoBehaviour
   {
     if (_Gamephase != GamePhase.TOURNAMENT_VICTORY)
     {
-      // Only the default phase hides the effect; other phases leave it as it is.
-      if (_Gamephase != default(GamePhase))
+      // Only the main menu hides the effect; other phases leave it as it is.
+      if (_Gamephase != GamePhase.MAIN_MENU)
         return;
       this.Hide();
     }
@@ -27,7 +27,7 @@ public class TournamentVictoryViewFX : MonoBehaviour
   public void Show()
   {
     this.m_ViewParent.SetActive(true);
-    this.m_Animator.SetTrigger("Display");
+    this.m_Animator.SetTrigger(c_DisplayTrigger);
   }
 
   public void Hide() => this.m_ViewParent.SetActive(false);
