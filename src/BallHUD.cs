@@ -104,9 +104,9 @@ public class BallHUD : MonoBehaviour
 
             // The marker is pulled inward by m_ScreenSideOffset, which IsBallOutOfSight sets for
             // the edge that was crossed.
-            Vector2 onScreenWorldPos = m_Camera.WorldToScreenPoint(positionInSight);
+            Vector2 screenPosition = m_Camera.WorldToScreenPoint(positionInSight);
 
-            m_HUDSignVisual.transform.position = onScreenWorldPos - m_ScreenSideOffset;
+            m_HUDSignVisual.transform.position = screenPosition - m_ScreenSideOffset;
         }
         else if (m_Ball.Holder == null)
         {
@@ -183,11 +183,11 @@ public class BallHUD : MonoBehaviour
     {
         Vector3 intersection                    = Vector3.zero;
 
-        Vector3 playerFlatPosition              = m_Ball.transform.position.Flat();
-        Vector3 ballFlatPosition                = m_Player.transform.position.Flat();
+        Vector3 ballFlatPosition                = m_Ball.transform.position.Flat();
+        Vector3 playerFlatPosition              = m_Player.transform.position.Flat();
 
         // Endpoints are the player's and the ball's positions flattened onto the ground.
-        Geometry.AreLineSegmentsCrossing(_EdgePoint1, _EdgePoint2, ballFlatPosition, playerFlatPosition, out intersection);
+        Geometry.AreLineSegmentsCrossing(_EdgePoint1, _EdgePoint2, playerFlatPosition, ballFlatPosition, out intersection);
                 
         return intersection;
     }

@@ -70,7 +70,7 @@ public static class BehaviourMethods
         float l_NearestSqrDistance = float.MaxValue;
         foreach (Player l_Player in _Players)
         {
-            float l_SqrDistance = l_Player.SqrtDistanceFrom(_Target);
+            float l_SqrDistance = l_Player.SqrDistanceFrom(_Target);
             if (l_SqrDistance < l_NearestSqrDistance)
             {
                 l_Nearest = l_Player;

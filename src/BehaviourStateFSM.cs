@@ -23,7 +23,7 @@ public class BehaviourStateFSM
     };
 
 
-    public UnityAction<BehaviourState> OnStateChanged = delegate (BehaviourState _MoveState) { };
+    public UnityAction<BehaviourState> OnStateChanged = delegate (BehaviourState _BehaviourState) { };
     private BehaviourState m_CurrentState;
 
     public BehaviourStateFSM()

@@ -8,8 +8,8 @@ using UnityEngine.Events;
 public abstract class Controller : MonoBehaviour
 {
     public UnityAction<Vector2> OnDirectionReceived = _Direction => { };
-    public UnityAction<Vector2> OnInputDown = _Direction => { };
-    public UnityAction<Vector2> OnInputUp = _Direction => { };
+    public UnityAction<Vector2> OnInputDown = _ScreenPos => { };
+    public UnityAction<Vector2> OnInputUp = _ScreenPos => { };
 
     public void Update()
     {

@@ -24,7 +24,7 @@ public class CurrencyView : View<CurrencyView> {
 		m_SubscriptionView = SingletonMB<SubscriptionView>.Instance;
 
 		m_CurrencyAnimator = GetComponent<Animator>();
-        OnShowChild(this.transform);
+        LogChildNames(this.transform);
 
     }
 	private void Start()
@@ -121,12 +121,12 @@ public class CurrencyView : View<CurrencyView> {
     public void OnIAPButton() {
         m_IAPView.Show();
     }
-        private void OnShowChild(Transform parent)
+        private void LogChildNames(Transform parent)
     {
         for (int i = 0; i < parent.childCount; i++)
         {
             Debug.Log("父对象的名字是" + parent.name + "子对象的名字是" + parent.GetChild(i).name);
-            OnShowChild(parent.GetChild(i));
+            LogChildNames(parent.GetChild(i));
         }
 
 

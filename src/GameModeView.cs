@@ -10,12 +10,12 @@ public class GameModeView : View<GameModeView> {
     public BestOfSeriesSubView m_BestOfSeriesSubView;
     public WinStreakSubView m_WinStreakSubView;
 
-    private GameModeManager m_GameMode;
+    private GameModeManager m_GameModeManager;
     AdsManager m_AdsManager;
 
     protected override void Awake() {
         base.Awake();
-        m_GameMode = SingletonMB<GameModeManager>.Instance;
+        m_GameModeManager = SingletonMB<GameModeManager>.Instance;
         m_AdsManager = SingletonMB<AdsManager>.Instance;
     }
 
@@ -40,9 +40,9 @@ public class GameModeView : View<GameModeView> {
         base.Show();
 
         // At most one sub view is visible, the one whose mode equals the current mode type.
-        m_TimeBreakSubView.SetVisible(m_GameMode.CurrentModeType == EGameMode.TIME_BREAK);
-        m_BestOfSeriesSubView.SetVisible(m_GameMode.CurrentModeType == EGameMode.BEST_OF_SERIE);
-        m_WinStreakSubView.SetVisible(m_GameMode.CurrentModeType == EGameMode.TOUCHDOWN_STREAK);
+        m_TimeBreakSubView.SetVisible(m_GameModeManager.CurrentModeType == EGameMode.TIME_BREAK);
+        m_BestOfSeriesSubView.SetVisible(m_GameModeManager.CurrentModeType == EGameMode.BEST_OF_SERIE);
+        m_WinStreakSubView.SetVisible(m_GameModeManager.CurrentModeType == EGameMode.TOUCHDOWN_STREAK);
     }
 
     public void OnSkip() {
@@ -52,7 +52,7 @@ public class GameModeView : View<GameModeView> {
 
     private void Skip() {
         // The break is ended on the mode before moving to KICKOFF.
-        m_GameMode.GameMode.OnGameStopBreak();
+        m_GameModeManager.GameMode.OnGameStopBreak();
         m_FsmManager.ChangePhase(GamePhase.KICKOFF);
     }
     public void OnRVButton()

@@ -239,9 +239,9 @@ public class InventoryManager : SingletonMB<InventoryManager>
     {
         List<TeamColorData> colors = TeamColors.ToList();
 
-        int i = GetEquippedID(ShopView.EShopCategory.COLOR);
+        int playerColorID = GetEquippedID(ShopView.EShopCategory.COLOR);
 
-        colors.RemoveAt(i);
+        colors.RemoveAt(playerColorID);
 
         TeamColorData playerTeamData = GetPlayerTeamColor();
 

@@ -8,8 +8,8 @@ public class LookAtCamera : MonoBehaviour {
 	void Awake() {
 		m_Transform = transform;
 
-		var m_MainCamera = Camera.main;
-		if (m_MainCamera) { m_Camera = m_MainCamera.transform; }
+		var mainCamera = Camera.main;
+		if (mainCamera) { m_Camera = mainCamera.transform; }
 		else { Debug.LogError("Look at camera | Can't find camera"); }
 	}
 

@@ -9,7 +9,7 @@ public class OrbitBallHolder : BehaviourState
     private UpdateDelayer m_Delayer;
 
     private float m_ProtectionRadius = 20f;
-    private float m_OpponentSqrtDistanceDetection = 300f;
+    private float m_OpponentSqrDistanceDetection = 300f;
 
     public OrbitBallHolder(Player _Player, List<Player> _OpponentPlayers)
     {
@@ -32,7 +32,7 @@ public class OrbitBallHolder : BehaviourState
 
         // The threshold is compared against a squared distance, so 300 is about 17 units of real
         // distance.
-        if (_NearestPlayer.SqrtDistanceFrom(_PositionToProtect) < m_OpponentSqrtDistanceDetection)
+        if (_NearestPlayer.SqrDistanceFrom(_PositionToProtect) < m_OpponentSqrDistanceDetection)
         {
             return BehaviourMethods.PlayerMoveTowardsTarget(m_Player, _NearestPlayer.transform);
         }else

@@ -23,9 +23,9 @@ public static class Physic {
 		};
 	}
 
-	static bool IsFrontCollision(Vector3 _CollisionPoint, PhysicBody _Player) {
-		Vector3 collisionDir = (_CollisionPoint.Flat() - _Player.transform.position.Flat()).normalized;
-		float normalDot = Vector3.Dot(_Player.transform.forward, collisionDir);
+	static bool IsFrontCollision(Vector3 _CollisionPoint, PhysicBody _Body) {
+		Vector3 collisionDir = (_CollisionPoint.Flat() - _Body.transform.position.Flat()).normalized;
+		float normalDot = Vector3.Dot(_Body.transform.forward, collisionDir);
 		// Anything but the rear arc counts as front; -0.5 keeps contacts within about 120 degrees
 		// either side of facing, so side hits count as attacks.
 		return normalDot > -0.5f;

@@ -85,9 +85,8 @@ public class Player : MappedObject
         m_Transform.position = m_SpawnPosition.position;
     }
     /// <summary>
-    /// Despite the name, both overloads return the squared distance, so compare them with squared
-    /// thresholds.
+    /// Both overloads return the squared distance, so compare them with squared thresholds.
     /// </summary>
-    public float SqrtDistanceFrom(Transform _Target) => Vector3.SqrMagnitude(_Target.transform.position - m_Transform.position);
-    public float SqrtDistanceFrom(Vector3 _TargetPosition) => Vector3.SqrMagnitude(_TargetPosition - m_Transform.position);
+    public float SqrDistanceFrom(Transform _Target) => Vector3.SqrMagnitude(_Target.transform.position - m_Transform.position);
+    public float SqrDistanceFrom(Vector3 _TargetPosition) => Vector3.SqrMagnitude(_TargetPosition - m_Transform.position);
 }

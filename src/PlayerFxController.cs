@@ -51,7 +51,7 @@ public class PlayerFxController : MonoBehaviour
 
     #region Constants
 
-    private const float m_DashFillUpSpeed = 1f;
+    private const float c_DashFillUpSpeed = 1f;
     #endregion
 
     #region Public Methods
@@ -203,7 +203,7 @@ public class PlayerFxController : MonoBehaviour
         m_DirectionArrow.transform.rotation *= Quaternion.Euler(90, 0, 0);
         // Keeps filling the gauge at one unit per second while input is held, on top of any value
         // set by Dash.
-        m_DashJauge.fillAmount = m_DashJauge.fillAmount + m_DashFillUpSpeed * Time.deltaTime;
+        m_DashJauge.fillAmount = m_DashJauge.fillAmount + c_DashFillUpSpeed * Time.deltaTime;
     }
     #endregion
 }

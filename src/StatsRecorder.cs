@@ -36,8 +36,8 @@ public class StatsRecorder : MonoBehaviour
 		{
 			// Picked up at 20 and lost at 55 adds 35; losses count as 0 and one carry adds at most
 			// 100.
-			float m_gainOfYards = _YardPosition - m_pickUpBallAt;
-			m_Stats.m_Yards += Mathf.Clamp(m_gainOfYards, 0, 100);
+			float gainOfYards = _YardPosition - m_pickUpBallAt;
+			m_Stats.m_Yards += Mathf.Clamp(gainOfYards, 0, 100);
 			// Reset so a later loss without a new pickup starts from yard 0.
 			m_pickUpBallAt = 0;
 		}

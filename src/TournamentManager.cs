@@ -112,12 +112,12 @@ public class TournamentManager : SingletonMB<TournamentManager> {
 		// player's match, which the player just won.
 		List<PersistentTeamInfos> teams = TournamentInfos.m_Teams.FindAll( x => x.Step == TournamentInfos.Step );
 		for ( int i = 0; i < teams.Count; i += 2 ) {
-			int dir = 0;
+			int winnerOffset = 0;
 			// Only the player's pair is fixed; every other pair picks its winner at random.
 			if ( i > 0 ) {
-				dir = Random.Range(0, 2);
+				winnerOffset = Random.Range(0, 2);
 			}
-			teams[i + dir].Step++;
+			teams[i + winnerOffset].Step++;
 		}
 		TournamentInfos.Step++;
 

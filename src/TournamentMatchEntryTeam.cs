@@ -26,11 +26,11 @@ public class TournamentMatchEntryTeam : MonoBehaviour
 
             Debug.Log("text   1111111 = " + _Team.Name);
             m_TeamName.text = _Team.Name;
-            var TeamColorData = _Team.ColorData;
-            m_TeamIcon.color = TeamColorData.m_TeamMat.color;
+            var colorData = _Team.ColorData;
+            m_TeamIcon.color = colorData.m_TeamMat.color;
 			// Team ID 0 gets the player name colour and every other ID gets the enemy colour.
 			m_TeamName.color = (_Team.m_ID == 0) ? m_PlayerTeamNameColor : m_EnemyTeamNameColor;
-            m_TeamIcon.sprite = TeamColorData.m_TeamSprite;
+            m_TeamIcon.sprite = colorData.m_TeamSprite;
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Dalmevan.LevelViews {
             m_AdsManager = SingletonMB<AdsManager>.Instance;
             // Found in children at Awake, so it must already be in the hierarchy.
             m_StatsDisplayer = GetComponentInChildren<StatsDisplayer>();
-            OnShowChild(this.transform);
+            LogChildNames(this.transform);
         }
         public void OnContinueButton() {
           
@@ -59,12 +59,12 @@ namespace Dalmevan.LevelViews {
             // The continue button is disabled on hide and re-enabled on each show.
             m_ContinueButton.SetActive(false);
         }
-        private void OnShowChild(Transform parent)
+        private void LogChildNames(Transform parent)
         {
             for (int i = 0; i < parent.childCount; i++)
             {
                 Debug.Log("父对象的名字是" + parent.name + "子对象的名字是" + parent.GetChild(i).name);
-                OnShowChild(parent.GetChild(i));
+                LogChildNames(parent.GetChild(i));
             }
 
 
