@@ -211,12 +211,12 @@ public class MainCamera : SingletonMB<MainCamera>
                 transform.position = m_Ball.transform.position.Flat();
                 transform.localRotation = Quaternion.Euler(0, 230f, 0);
 
-                Vector3 tempVector3 = m_Camera.transform.localPosition;
+                Vector3 tempPosition = m_Camera.transform.localPosition;
                 Quaternion tempRotation = m_Camera.transform.localRotation;
                 // Keeps the camera's current local X and Z and changes only its height and tilt.
-                tempVector3.y = 35f;
+                tempPosition.y = 35f;
                 tempRotation = Quaternion.Euler(10, 0, 0);
-                m_Camera.transform.localPosition = tempVector3;
+                m_Camera.transform.localPosition = tempPosition;
                 m_Camera.transform.localRotation = tempRotation;
 
                 break;

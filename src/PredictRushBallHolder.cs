@@ -65,7 +65,7 @@ public class PredictRushBallHolder : BehaviourState
         // Needs a holder; this state is only used against a holding team.
         Vector3 HolderVelocity = m_Ball.Holder.m_MoveSystem.m_PhysicBody.Velocity;
 
-        Vector3 t = Trajectory.FirstOrderIntercept(
+        Vector3 _InterceptPoint = Trajectory.FirstOrderIntercept(
               m_Player.transform.position.Flat(),
               Velocity.Flat(),
               Velocity.magnitude,
@@ -73,10 +73,10 @@ public class PredictRushBallHolder : BehaviourState
               HolderVelocity.Flat()
              );
 
-        Vector3 _Direction = (t.Flat() - m_Player.transform.position.Flat()).normalized;
+        Vector3 _Direction = (_InterceptPoint.Flat() - m_Player.transform.position.Flat()).normalized;
         // Aims m_DistanceArret past the intercept point along the approach line, so the player
         // runs through the holder instead of stopping on them.
-        Vector3 _RushingOffset = t.Flat() + _Direction * m_DistanceArret;
+        Vector3 _RushingOffset = _InterceptPoint.Flat() + _Direction * m_DistanceArret;
         return _RushingOffset;
     }
 

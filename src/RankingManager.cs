@@ -115,37 +115,37 @@ public class RankingManager : SingletonMB<RankingManager>
         return Rank(XP);
     }
     /// <summary>
-    /// rf.Xp ends up as the XP left over inside the current rank. Also caches the total XP and rank
-    /// in the serialized fields so they show in the inspector.
+    /// rankingInfo.Xp ends up as the XP left over inside the current rank. Also caches the total XP
+    /// and rank in the serialized fields so they show in the inspector.
     /// </summary>
     public RankingInfo Rank(int _XP)
     {
-        RankingInfo rf = new RankingInfo();
-        rf.Xp = _XP;
-        rf.Rank = DefineRank(ref rf.Xp);
+        RankingInfo rankingInfo = new RankingInfo();
+        rankingInfo.Xp = _XP;
+        rankingInfo.Rank = DefineRank(ref rankingInfo.Xp);
 
         int last = m_RankData.m_Ranks.Length - 1;
-        if (rf.Rank >= last)
+        if (rankingInfo.Rank >= last)
         {
-            rf.RankName = m_RankData.m_Ranks[last].m_RankName;
-            rf.SpriteRank = DefineRankSprite(last);
-            rf.XpToReach = XpToReach(last);
-            rf.RankColor = m_RankData.m_Ranks[last].m_RankColor;
-            rf.ChampionLevel = rf.Rank - last;
+            rankingInfo.RankName = m_RankData.m_Ranks[last].m_RankName;
+            rankingInfo.SpriteRank = DefineRankSprite(last);
+            rankingInfo.XpToReach = XpToReach(last);
+            rankingInfo.RankColor = m_RankData.m_Ranks[last].m_RankColor;
+            rankingInfo.ChampionLevel = rankingInfo.Rank - last;
         }
         else
         {
-            rf.RankName = m_RankData.m_Ranks[rf.Rank].m_RankName;
-            rf.SpriteRank = DefineRankSprite(rf.Rank);
-            rf.XpToReach = XpToReach(rf.Rank);
-            rf.RankColor = m_RankData.m_Ranks[rf.Rank].m_RankColor;
-            rf.ChampionLevel = 0;
+            rankingInfo.RankName = m_RankData.m_Ranks[rankingInfo.Rank].m_RankName;
+            rankingInfo.SpriteRank = DefineRankSprite(rankingInfo.Rank);
+            rankingInfo.XpToReach = XpToReach(rankingInfo.Rank);
+            rankingInfo.RankColor = m_RankData.m_Ranks[rankingInfo.Rank].m_RankColor;
+            rankingInfo.ChampionLevel = 0;
         }
 
         m_CurrentTotalXP = XP;
-        m_CurrentRank = rf.Rank;
+        m_CurrentRank = rankingInfo.Rank;
 
-        return rf;
+        return rankingInfo;
     }
     public Sprite DefineRankSprite(int _Rank)
     {

@@ -18,15 +18,15 @@ public class TimeBreakSubView : SubView
   /// </summary>
   public override void Show()
   {
-    bool flag = false;
-    int num = 0;
+    bool isHalfTime = false;
+    int currentStep = 0;
     if (this.m_GameModeManager.ModeValue == 2)
-      flag = true;
+      isHalfTime = true;
     else
-      num = this.m_GameModeManager.GameMode.GetCurrentStep();
+      currentStep = this.m_GameModeManager.GameMode.GetCurrentStep();
     for (int index = 0; index < this.m_Quarter.Length; ++index)
-      this.m_Quarter[index].SetActive(num == index && !flag);
-    this.m_HalfTime.SetActive(flag);
+      this.m_Quarter[index].SetActive(currentStep == index && !isHalfTime);
+    this.m_HalfTime.SetActive(isHalfTime);
     base.Show();
   }
 }

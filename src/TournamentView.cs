@@ -45,10 +45,10 @@ public class TournamentView : Dalmevan.LevelViews.View<TournamentView>
     {
       // Entries are listed from the last step down: with 4 steps, index 0 is step 3 and index 3 is
       // step 0.
-      int _Step = this.m_TournamentEntries.Count - (index + 1);
+      int step = this.m_TournamentEntries.Count - (index + 1);
       // Steps beyond the current one are loaded without the player team.
-      bool _Hide = _Step > this.m_Tournament.TournamentInfos.Step;
-      this.m_TournamentEntries[index].Load(_Step, this.m_Tournament.TournamentInfos.Step, _Hide ? null : this.m_Tournament.GetPlayerTeam(), this.m_Tournament.GetEnemyTeam(_Step));
+      bool hidePlayerTeam = step > this.m_Tournament.TournamentInfos.Step;
+      this.m_TournamentEntries[index].Load(step, this.m_Tournament.TournamentInfos.Step, hidePlayerTeam ? null : this.m_Tournament.GetPlayerTeam(), this.m_Tournament.GetEnemyTeam(step));
     }
   }
 

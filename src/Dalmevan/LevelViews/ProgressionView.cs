@@ -115,9 +115,9 @@ namespace Dalmevan.LevelViews {
             }
 
             // Golden goal time is prefixed with a plus and skips countdown alerts.
-            string n_text = _IsGoldenGoal ? "+" : string.Empty;
-            n_text += ToMinutes(_Time);
-            m_Time.text = n_text;
+            string timeText = _IsGoldenGoal ? "+" : string.Empty;
+            timeText += ToMinutes(_Time);
+            m_Time.text = timeText;
 
             if (_IsGoldenGoal)
                 return;
