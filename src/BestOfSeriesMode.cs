@@ -66,19 +66,19 @@ public class BestOfSeriesMode : GameMode
             // 5-game series, A, A, B gives [A, A, None, None, B].
             m_SeriesWon[m_PlayerSeries] = Team.A;
             m_PlayerSeries++;
-            m_LastResult = global::MatchResult.Success;
+            m_LastResult = MatchResult.Success;
         }
         else if (diff < 0)
         {
             m_SeriesWon[m_SeriesWon.Length - (m_EnemySeries + 1)] = Team.B;
             m_EnemySeries++;
-            m_LastResult = global::MatchResult.Defeat;
+            m_LastResult = MatchResult.Defeat;
         }
         else
         {
             // A draw counts for nobody, so the step stays the same and that game number is played
             // again.
-            m_LastResult = global::MatchResult.Draw;
+            m_LastResult = MatchResult.Draw;
         }
     }
 
