@@ -170,6 +170,12 @@ namespace Example
         private void Show()
         {
             FSMManager fsm = Object.FindObjectOfType<FSMManager>();
+            if (fsm == null)
+            {
+                // Before the first frame only the Preload scene is loaded, and it draws nothing.
+                m_Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "blank screen at {0:0.0} s: the Game scene is not loaded yet", Time.time));
+                return;
+            }
             GameManager game = Object.FindObjectOfType<GameManager>();
             UserInfo user = Object.FindObjectOfType<UserInfo>();
             m_Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "phase {0} at {1:0.0} s (time scale {2:0.##}), cohort {3}, remote {4}",

@@ -28,9 +28,14 @@ public class JobTests
     {
         var game = new Game();
 
-        game.Run("option BecomeChampion", "option Restart", "wait 0.5");
+        game.Run("option BecomeChampion", "option Restart");
 
-        Assert.Contains("RankNameText \"Legend 10\"", game.Show());
+        // The reloaded scene has started: its main menu alone is on screen, and a match starts at once.
+        string screen = game.Show();
+        Assert.Contains("RankNameText \"Legend 10\"", screen);
+        Assert.DoesNotContain("TournamentView", screen);
+        game.Press("PlayButton");
+        Assert.Equal(GamePhase.KICKOFF, game.Phase);
     }
 
     [Fact]

@@ -13,7 +13,8 @@
 //                                  Time, Input, Random, physics, the scenes, the loaded resources and the
 //                                  PlayerPrefs cache; for tests.
 // While a scene builder runs, Awake/OnEnable are held back; when it returns they run for all the scene's
-// objects in [DefaultExecutionOrder] order, then creation order, as at an engine scene load.
+// objects in [DefaultExecutionOrder] order, then creation order, then Start, as at an engine scene load:
+// nothing draws or takes input between a load and its Start.
 // A frame: Start of new components, FixedUpdate and physics steps, Update, coroutines, Invoke timers,
 // LateUpdate, WaitForEndOfFrame, deferred destroys, pending scene load.
 using System;
@@ -122,6 +123,7 @@ namespace UnityEngine
                 c.gameObject.m_WasActive = true;
                 c.BecameActive();
             }
+            StartNew();
         }
 
         static readonly Dictionary<Type, int> s_Orders = new Dictionary<Type, int>();
@@ -178,12 +180,7 @@ namespace UnityEngine
             double time = Time.s_Time + dt;
             Time.s_Time = time;
 
-            foreach (Component c in Live())
-                if (!c.m_Started && c.m_EnabledSent && !c.m_Destroyed)
-                {
-                    c.m_Started = true;
-                    c.Send("Start");
-                }
+            StartNew();
             Component[] live = Live().Where(c => c.m_Started).ToArray();
 
             while (Time.fixedDeltaTime > 0f && Time.s_FixedTime + Time.fixedDeltaTime <= time + 1e-6)
@@ -222,6 +219,17 @@ namespace UnityEngine
                 LoadNow(index);
             }
             Input.EndFrame();
+        }
+
+        // Start for the enabled behaviours that have not started, before their first update.
+        static void StartNew()
+        {
+            foreach (Component c in Live())
+                if (!c.m_Started && c.m_EnabledSent && !c.m_Destroyed)
+                {
+                    c.m_Started = true;
+                    c.Send("Start");
+                }
         }
 
         // The enabled behaviours on active objects, in execution order.
